@@ -7,5 +7,6 @@ namespace prireVik
     /// </summary>
     public static string DEFAULT_SERVER_URL = "http://upd-server.example/upclients.php";
     public static string IniFileName = "prireVik.ini";
+    public static string StatusFileName = "prireVik.status";
   }
 }
