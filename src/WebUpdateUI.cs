@@ -63,8 +63,8 @@ namespace prireVik
                 // first visual child is a Border that wraps the ScrollViewer, and it only works
                 // once the template has been applied.
                 var border = (Border)VisualTreeHelper.GetChild(mainWindow.list_Download, 0);
-                var scrollViewer2 = (ScrollViewer)VisualTreeHelper.GetChild(border, 0);
-                scrollViewer2.ScrollToVerticalOffset(aItemIndex - 1);
+                var scrollViewer = (ScrollViewer)VisualTreeHelper.GetChild(border, 0);
+                scrollViewer.ScrollToVerticalOffset(aItemIndex - 1);
             })
             );
         }
