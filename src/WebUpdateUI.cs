@@ -261,8 +261,7 @@ namespace prireVik
             System.Windows.Application.Current.Dispatcher.Invoke((Action)(() =>
             {
 
-                MainWindow mw = mainWindow;
-                mw.btn_CancelExit.IsDefault = true; // Превръщам Exit в бутона по подразбиране
+                mainWindow.btn_CancelExit.IsDefault = true; // Превръщам Exit в бутона по подразбиране
 
                 // The window is enlarged and the change log page loaded only when there is a
                 // non-blank list. The default button and the status file are updated either way.
@@ -272,13 +271,13 @@ namespace prireVik
                    // evenly above and below. For example, a height of 300 gives dh = 200 and Top
                    // moves up by 100. A window already taller than 500 gets a negative dh, so it
                    // shrinks and moves down.
-                   int dh = 500 - (int)mw.Height;
-                   mw.Height = 500;
-                   mw.Top = mw.Top - dh / 2;
-                   mw.btn_Aktu.Visibility = System.Windows.Visibility.Hidden;
-                   mw.browser.Height = 400;
-                   mw.browser.Visibility = System.Windows.Visibility.Visible;
-                   mw.browser.Navigate("http://updates.example/changes.php?exe=" + aChangeLogList);
+                   int dh = 500 - (int)mainWindow.Height;
+                   mainWindow.Height = 500;
+                   mainWindow.Top = mainWindow.Top - dh / 2;
+                   mainWindow.btn_Aktu.Visibility = System.Windows.Visibility.Hidden;
+                   mainWindow.browser.Height = 400;
+                   mainWindow.browser.Visibility = System.Windows.Visibility.Visible;
+                   mainWindow.browser.Navigate("http://updates.example/changes.php?exe=" + aChangeLogList);
                 }
 
                 // Runs inside the dispatched block, so it happens after any resize and navigation
