@@ -35,11 +35,10 @@ namespace prireVik
     {
       // Load comes before Save, so values in the file win over defaults. The save then writes
       // every key, which creates a missing or empty file with full content.
-      var result = instance;
-      result._iniFileName = iniFileName;
-      result.LoadFromIni();
-      result.Save();
-      return result;
+      instance._iniFileName = iniFileName;
+      instance.LoadFromIni();
+      instance.Save();
+      return instance;
     }
 
     /// <summary>
